@@ -137,7 +137,7 @@ namespace QuickerRpc.Transport
         private Exception Failure(string code, string message)
         {
             return server
-                ? (Exception)new LocalRpcException(message) { ErrorCode = 1001, ErrorData = new { code = code, retryable = false } }
+                ? new LocalRpcException(message) { ErrorCode = 1001, ErrorData = new { code = code, retryable = false } }
                 : new QuickerRpcClientException(code, message);
         }
 

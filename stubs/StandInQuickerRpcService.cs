@@ -17,11 +17,11 @@ namespace QuickerRpc.Stubs
 
         public ConcurrentQueue<(string Member, object[] Arguments)> Calls { get; } = new ConcurrentQueue<(string Member, object[] Arguments)>();
 
-        public IQuickerRpcService Service => (IQuickerRpcService)(object)this;
+        public IQuickerRpcService Service => (IQuickerRpcService)this;
 
         public static StandInQuickerRpcService Create(string endpoint, params string[] capabilities)
         {
-            var standIn = (StandInQuickerRpcService)(object)Create<IQuickerRpcService, StandInQuickerRpcService>();
+            var standIn = (StandInQuickerRpcService)Create<IQuickerRpcService, StandInQuickerRpcService>();
             standIn.endpoint = endpoint;
             standIn.capabilities = capabilities;
             return standIn;
