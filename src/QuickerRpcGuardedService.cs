@@ -42,7 +42,7 @@ namespace QuickerRpc.Transport
         private readonly bool legacyEndpoint;
         /// <summary>
         /// Server-side only. Becomes true after a GetHostSessionAsync call on this instance returns
-        /// session info and verification does not throw. Nothing shown here ever resets it.
+        /// session info and verification does not throw. Nothing resets it.
         /// </summary>
         private bool handshaken;
         /// <summary>
